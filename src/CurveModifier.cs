@@ -1,0 +1,105 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+/// <summary>
+/// Bends text along a circular arc of radius 1 / curvature.
+/// </summary>
+public class CurveModifier : BaseMeshEffect {
+	[SerializeField]
+	float curvature = 1.0f;
+	
+	Text text;
+	bool needsClear;
+	
+	float currentCurvature;
+	int currentTextLength;
+	float multiplier;
+	
+	protected override void Awake () {
+		base.Awake ();
+		
+		text = GetComponent <Text> ();
+	}
+	
+	void Update () {
+		// Values are re-synced only in the editor, so edits to the text or curvature show without
+		// playing.
+		if (Application.isPlaying == true) {
+			return;
+		}
+		
+		SyncComponents ();
+		SyncValues ();
+	}
+	
+	public override void ModifyMesh (VertexHelper vh) {
+		int quadCount = vh.currentVertCount;
+		
+		if (IsActive () == false || quadCount == 0 || needsClear == true) {
+			needsClear = false;
+			
+			vh.Clear ();
+			return;
+		}
+		
+		int quadIndex = 0;
+		
+		// Vertices come four per quad, one quad per character.
+		for (int i = 0; i < quadCount; i += 4) {
+			// Quads beyond the known text length mean the text changed. The mesh is dropped and
+			// values are re-synced.
+			if (quadIndex >= currentTextLength) {
+				vh.Clear ();
+				
+				SyncValues ();
+				
+				return;
+			}
+			
+			for (int j = 0; j < 4; j++) {
+				UIVertex uiVertex = new UIVertex ();
+				vh.PopulateUIVertex (ref uiVertex, i + j);
+				
+				float distance = currentCurvature + uiVertex.position.y;
+				// The x offset becomes arc length. For example, with a radius of 100, x = 100
+				// gives 1 radian.
+				float angle = uiVertex.position.x / currentCurvature;
+				
+				uiVertex.position.x = Mathf.Sin (angle) * distance;
+				uiVertex.position.y = -currentCurvature + distance * Mathf.Cos (angle);
+				
+				vh.SetUIVertex (uiVertex, i + j);
+			}
+			
+			quadIndex++;
+		}
+	}
+	
+	void SyncValues () {
+		float correctCurvature;
+		
+		if (curvature == 0.0f) {
+			correctCurvature = float.PositiveInfinity;
+		}
+		else {
+			correctCurvature = 1.0f / curvature;
+		}
+		
+		if (currentTextLength != text.text.Length) {
+			// A change in length forces the next ModifyMesh to clear the mesh once.
+			needsClear = true;
+		}
+		else if (currentCurvature == correctCurvature) {
+			return;
+		}
+		
+		currentCurvature = correctCurvature;
+		currentTextLength = text.text.Length;
+	}
+	
+	void SyncComponents () {
+		if (text == null) {
+			text = GetComponent <Text> ();
+		}
+	}
+}

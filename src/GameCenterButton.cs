@@ -1,0 +1,32 @@
+using UnityEngine.UI;
+
+public sealed class GameCenterButton : Singleton<GameCenterButton>
+{
+	public const string LEADERBOARD_ID = "YOUR_LEADERBOARD_ID";
+	
+	//Members:
+	private Button button;
+	
+	//Methods:
+	protected override void Awake()
+	{
+		base.Awake();
+		
+		button = GetComponent<Button>();
+		button.onClick.AddListener(OnClick);
+	}
+	
+	private void OnClick()
+	{
+		// The score is submitted each time the button is pressed, not only on a win.
+		GameCenter.Show();
+		// The level is cast to int, so any fractional part is dropped.
+		GameCenter.SendScore(LEADERBOARD_ID, (int)(GetCurrentLevel()));
+	}
+	
+	protected override void OnLevelEnded(bool win)
+	{
+		if(win)
+			GameCenter.SendScore(LEADERBOARD_ID, (int)(GetCurrentLevel()));
+	}
+}
