@@ -105,6 +105,9 @@ public sealed class Tower : Singleton<Tower> {
 		BuildTower();
 	}
 	private void BuildTower() {
+		foreach (Block block in FindObjectsOfType<Block>()) {
+			block.Recycle();
+		}
 		colorsLeft.Clear();
 		// This is the highest locked floor. Floor 0 is the bottom, and the top floorsPlayable
 		// floors start active.
@@ -316,7 +319,11 @@ public sealed class Tower : Singleton<Tower> {
 		if (!lockedBlocksHaveColor) {
 			return;
 		}
-
+		for (int floor = 0; floor <= endBlacken; floor++) {
+			foreach (Block block in floors[floor]) {
+				block.SetLockedColor(currentLockedColor);
+			}
+		}
 	}
 	public void UAToggleLockedBlocksHaveColor(bool isTrue) {
 		lockedBlocksHaveColor = isTrue;

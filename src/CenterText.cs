@@ -1,0 +1,23 @@
+using System;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// The big text in the middle of the screen; its clips show the level's end.
+/// </summary>
+public sealed class CenterText : Singleton<CenterText> {
+
+	public void Play(float duration, string clip, Action onStarted, Action onStopped) {
+		GetComponent<Animation>().Play(clip);
+		if (onStarted != null) {
+			onStarted();
+		}
+		StartCoroutine(StopAfter(duration, onStopped));
+	}
+	private IEnumerator StopAfter(float duration, Action onStopped) {
+		yield return new WaitForSeconds(duration);
+		if (onStopped != null) {
+			onStopped();
+		}
+	}
+}

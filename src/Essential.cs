@@ -1,0 +1,10 @@
+/// <summary>
+/// A singleton that outlives scene loads.
+/// </summary>
+public abstract class Essential<T> : Singleton<T> where T : Essential<T> {
+
+	protected override void Awake() {
+		base.Awake();
+		DontDestroyOnLoad(gameObject);
+	}
+}

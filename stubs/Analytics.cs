@@ -1,0 +1,8 @@
+// Stand-in for the analytics SDK: each event is printed.
+using UnityEngine;
+
+public static class Analytics {
+	public static void SendProgressionEvent(string progression) {
+		Debug.Log("Analytics: progression " + progression);
+	}
+}

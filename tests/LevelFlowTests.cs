@@ -1,0 +1,56 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelFlowTests {
+	[Fact]
+	public void WinningLevelOneSavesLevelTwoWhichWaitsForATap() {
+		Play.Load(1);
+		for (int shots = 0; shots < 40 && !Controller.HasWon(); shots++) {
+			Play.Shoot(Play.Target(true) ?? Play.Target(false));
+		}
+		Assert.True(Controller.HasWon());
+		Play.Wait(1f);
+		System.IO.File.WriteAllText("/tmp/log.txt", Play.log.ToString());
+		Assert.Equal(2, Play.Count("Analytics: progression Level 1"));
+		Assert.Equal(1, Play.Count("CenterText plays positive1"));
+		Assert.Equal(1, (int)Neuron.GetCurrentLevel());
+		Assert.Equal(2, PlayerPrefs.GetInt("12dxf45rt1zb41juko5m", 0));
+		Play.Wait(2f);
+		Assert.Equal(2, (int)Neuron.GetCurrentLevel());
+		Assert.True(Play.Find<TransitionEffect>("Main Camera").enabled);
+
+		Play.Shoot(Play.Target(true));
+		Assert.Equal(0f, Tower.GetProgression());
+		Play.Tap(new Vector2(540f, 100f));
+		Play.Wait(3.7f);
+		Assert.Equal(0f, Play.Get(Play.Find<TransitionEffect>("Main Camera"), "rate"));
+		Play.Shoot(Play.Target(true));
+		Assert.True(Tower.GetProgression() > 0f);
+	}
+
+	[Fact]
+	public void RunningOutOfBallsLosesAndReplaysTheLevel() {
+		Play.Load(1);
+		Play.Set(Singleton<Shooter>.i, "balls", 1);
+		Play.Shoot(Play.Target(false));
+		Play.Wait(3f);
+		Assert.Equal(1, Play.Count("Device: vibrate 600 ms"));
+		Assert.Equal(1, Play.Count("CenterText plays negative"));
+		Assert.Equal(1, (int)Neuron.GetCurrentLevel());
+		Assert.False(Neuron.GetCurrentLevel().success);
+		Assert.Equal(0, PlayerPrefs.GetInt("12dxf45rt1zb41juko5m", 0));
+		Assert.Equal(40, (int)Play.Get(Singleton<Shooter>.i, "balls"));
+	}
+
+	[Fact]
+	public void ATriggerIsKeptUntilAWaitConsumesIt() {
+		WaitForTrigger trigger = new WaitForTrigger();
+		Assert.True(trigger.keepWaiting);
+		trigger.Trigger();
+		Assert.False(trigger.keepWaiting);
+		Assert.True(trigger.keepWaiting);
+		trigger.Trigger();
+		trigger.Clear();
+		Assert.True(trigger.keepWaiting);
+	}
+}
