@@ -11,6 +11,7 @@ public static class Program {
 
 	public static void Main() {
 		GameScene.Load();
+		Frames(1);
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
 			try {

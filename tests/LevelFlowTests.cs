@@ -17,6 +17,7 @@ public class LevelFlowTests {
 		Assert.Equal(2, PlayerPrefs.GetInt("12dxf45rt1zb41juko5m", 0));
 		Play.Wait(2f);
 		Assert.Equal(2, (int)Neuron.GetCurrentLevel());
+		Assert.Equal(48, Object.FindObjectsOfType<Block>().Length);
 		Assert.True(Play.Find<TransitionEffect>("Main Camera").enabled);
 
 		Play.Shoot(Play.Target(true));
