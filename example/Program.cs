@@ -2,9 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The host: loads the scene, then runs the commands read from standard input, a line each.
-/// </summary>
 public static class Program {
 
 	private const float FRAME = 1f / 60f;

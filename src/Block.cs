@@ -23,9 +23,6 @@ public sealed class Block : Recyclable<Block> {
 		playable = true;
 		material.color = Tower.GetColor(color);
 	}
-	/// <summary>
-	/// Only a locked block shows the locked colour.
-	/// </summary>
 	public void SetLockedColor(Color lockedColor) {
 		if (!playable) {
 			material.color = lockedColor;

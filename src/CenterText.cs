@@ -2,9 +2,6 @@ using System;
 using System.Collections;
 using UnityEngine;
 
-/// <summary>
-/// The big text in the middle of the screen; its clips show the level's end.
-/// </summary>
 public sealed class CenterText : Singleton<CenterText> {
 
 	public void Play(float duration, string clip, Action onStarted, Action onStopped) {

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Saved values; each save is written at once.
-/// </summary>
 public static class Data {
 
 	public static bool LoadBool(string key, bool defaultValue) {

@@ -1,6 +1,3 @@
-/// <summary>
-/// A singleton that outlives scene loads.
-/// </summary>
 public abstract class Essential<T> : Singleton<T> where T : Essential<T> {
 
 	protected override void Awake() {

@@ -1,6 +1,3 @@
-/// <summary>
-/// Covers the screen between two levels: the next level is refreshed while it is fully covered.
-/// </summary>
 public sealed class GameCamera : Singleton<GameCamera> {
 
 	private const float TRANSITION_SPEED = 2f;

@@ -7,9 +7,6 @@ public sealed class Level {
 
 	public int score;
 	public bool success;
-	/// <summary>
-	/// Palette indices of the colour template the level was made with.
-	/// </summary>
 	public int[] colors;
 	private readonly int number;
 

@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace Nectar {
 
-	/// <summary>
-	/// A remotely tunable number, read each time it is used.
-	/// </summary>
 	public sealed class Value {
 
 		private readonly string key;

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-/// <summary>
-/// Every live neuron hears the game's events, in ascending priority.
-/// </summary>
 public abstract class Neuron : MonoBehaviour {
 
 	private static readonly List<Neuron> neurons = new List<Neuron>();

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The game's tuning. The tower grows one floor per level, and a colour joins every fifth level.
-/// </summary>
 public static class Parameters {
 
 	public const long VIBRATION_ON_WIN = 400;

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// Carries the camera: it follows the tower's limit and turns with the player's drags.
-/// </summary>
 public sealed class Pivot : Singleton<Pivot> {
 
 	private const float DEGREES_PER_UNIT = 180f;
@@ -30,9 +27,6 @@ public sealed class Pivot : Singleton<Pivot> {
 		}
 		transform.eulerAngles = new Vector3(0f, angle, 0f);
 	}
-	/// <summary>
-	/// Goes down from the top of the tower to limit while turning the given number of full turns.
-	/// </summary>
 	public void PlayStartAnimation(float limit, int turns) {
 		startHeight = Tower.GetHeight();
 		startLimit = limit;

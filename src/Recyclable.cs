@@ -1,9 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Objects that are hidden and kept for reuse instead of being destroyed.
-/// </summary>
 public abstract class Recyclable<T> : MonoBehaviour where T : Recyclable<T> {
 
 	private static readonly Stack<T> recycled = new Stack<T>();

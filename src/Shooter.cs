@@ -1,8 +1,5 @@
 using UnityEngine;
 
-/// <summary>
-/// The ball. A release that was not a swipe shoots it at the facing block nearest the pointer.
-/// </summary>
 public sealed class Shooter : Singleton<Shooter> {
 
 	private Material material;

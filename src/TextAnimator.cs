@@ -1,9 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// Hands each vertex of each character quad to every TextPropertyAnimator on the object.
-/// </summary>
 public class TextAnimator : BaseMeshEffect {
 
 	public float rate;

@@ -3,9 +3,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
-/// <summary>
-/// The page for making promotional videos: a custom tower, custom colours and the scenery's colours.
-/// </summary>
 public sealed class UAPage : Singleton<UAPage> {
 
 	public InputField nbOfFloors;

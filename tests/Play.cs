@@ -14,7 +14,7 @@ static class Play {
 	const BindingFlags ANY = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 	public static StringWriter log;
 
-	public static void Load(int level) {
+	public static void Load(int level, float wait = 0.5f) {
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Store.paid = false;
@@ -29,7 +29,7 @@ static class Play {
 		}
 		Console.SetOut(log = new StringWriter());
 		GameScene.Load();
-		Wait(0.5f);
+		Wait(wait);
 	}
 	public static object Get(object target, string field) {
 		return (target as Type ?? target.GetType()).GetField(field, ANY).GetValue(target as Type == null ? target : null);

@@ -39,7 +39,6 @@ namespace UnityEngine {
 		public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
 		public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
 		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
-		public override string ToString() => $"({x:0.00}, {y:0.00}, {z:0.00})";
 	}
 
 	public struct Quaternion {
@@ -64,7 +63,6 @@ namespace UnityEngine {
 		public static implicit operator Color32(Color c) => new Color32(Byte(c.r), Byte(c.g), Byte(c.b), Byte(c.a));
 		public static implicit operator Color(Color32 c) => new Color(c.r / 255f, c.g / 255f, c.b / 255f, c.a / 255f);
 		static byte Byte(float channel) => (byte)Math.Round(Mathf.Clamp01(channel) * 255f);
-		public override string ToString() => $"RGBA({r:0.###}, {g:0.###}, {b:0.###}, {a:0.###})";
 	}
 
 	public struct Color32 {
