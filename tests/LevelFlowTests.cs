@@ -32,9 +32,7 @@ public class LevelFlowTests {
 	[Fact]
 	public void RunningOutOfBallsLosesAndReplaysTheLevel() {
 		Play.Load(1);
-		Play.Set(Singleton<Shooter>.i, "balls", 1);
-		Play.Shoot(Play.Target(false));
-		Play.Wait(3f);
+		Play.Lose();
 		Assert.Equal(1, Play.Count("Device: vibrate 600 ms"));
 		Assert.Equal(1, Play.Count("CenterText plays negative"));
 		Assert.Equal(1, (int)Neuron.GetCurrentLevel());

@@ -30,6 +30,10 @@ static class Play {
 		Console.SetOut(log = new StringWriter());
 		GameScene.Load();
 		Wait(wait);
+		if (level > 1) {
+			Tap(new Vector2(540f, 100f));
+			Wait(3.7f);
+		}
 	}
 	public static object Get(object target, string field) {
 		return (target as Type ?? target.GetType()).GetField(field, ANY).GetValue(target as Type == null ? target : null);
@@ -84,6 +88,17 @@ static class Play {
 		float x = p.x * Mathf.Cos(angle) - p.z * Mathf.Sin(angle);
 		float y = p.y - Camera.main.transform.position.y;
 		Tap(new Vector2((x / 1.125f + 0.5f) * Screen.width, (y / 2f + 0.5f) * Screen.height));
+	}
+	public static void Win() {
+		while (!Controller.HasWon()) {
+			Tower.BlockExploded(0, 0);
+		}
+		Wait(3f);
+	}
+	public static void Lose() {
+		Set(Singleton<Shooter>.i, "balls", 1);
+		Shoot(Target(false));
+		Wait(3f);
 	}
 	public static int Count(string line) {
 		return log.ToString().Split('\n').Count(l => l.TrimEnd() == line);
