@@ -12,14 +12,15 @@ public static class Program {
 		string line;
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
 			try {
-				Run(line.Split(' ', StringSplitOptions.RemoveEmptyEntries));
+				Run(line);
 			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException) {
 				Console.WriteLine("? tap X Y | drag X1 Y1 X2 Y2 | click NAME | type NAME TEXT | toggle NAME | key Escape | wait SECONDS");
 			}
 			Console.WriteLine($"level {Controller.GetLevelInt()}, {Tower.GetProgression() * 100f:0}% cleared");
 		}
 	}
-	private static void Run(string[] words) {
+	public static void Run(string line) {
+		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		switch (words[0]) {
 			case "tap":
 				Engine.PointerDown(Point(words, 1));

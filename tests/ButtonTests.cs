@@ -14,7 +14,7 @@ public class ButtonTests {
 		Play.Load(1);
 		Transform icons = GameObject.Find("Icons").transform;
 		Assert.Equal(Vector3.one, icons.localScale);
-		Play.Find<Button>("Colorblind").OnPointerClick(null);
+		Program.Run("click Colorblind");
 		Assert.Equal(1, PlayerPrefs.GetInt("99895409514569410984", 0));
 		Assert.True(Play.Find<Image>("On").enabled);
 		Assert.False(Play.Find<Image>("Off").enabled);
@@ -23,14 +23,14 @@ public class ButtonTests {
 		Play.Shoot(Play.Target(true));
 		Play.Wait(1f);
 		Assert.Equal(Vector3.zero, icons.localScale);
-		Play.Find<Button>("Colorblind").OnPointerClick(null);
+		Program.Run("click Colorblind");
 		Assert.Contains(Play.ColorOf(Singleton<Shooter>.i), Parameters.NORMAL_BLOCK_COLORS);
 	}
 
 	[Fact]
 	public void GameCenterButtonShowsTheLeaderboardAndAWinSendsTheLevel() {
 		Play.Load(3);
-		Play.Find<Button>("GameCenter").OnPointerClick(null);
+		Program.Run("click GameCenter");
 		Play.Win();
 		Assert.Equal(1, Play.Count("GameCenter: show leaderboard"));
 		Assert.Equal(2, Play.Count("GameCenter: score 3 to YOUR_LEADERBOARD_ID"));
@@ -45,13 +45,13 @@ public class ButtonTests {
 		Assert.Equal(1f, popup.alpha);
 		Assert.Equal("$3.99", Play.Find<Text>("OldPrice").text);
 		Assert.Equal("Only $1.99!", Play.Find<Text>("NewPrice").text);
-		Play.Find<Button>("Buy").OnPointerClick(null);
+		Program.Run("click Buy");
 		Assert.False(Premium.IsPremium());
-		Play.Find<Button>("NoThanks").OnPointerClick(null);
+		Program.Run("click NoThanks");
 		Assert.Equal(0f, popup.alpha);
 
 		Store.paid = true;
-		Play.Find<Button>("Buy").OnPointerClick(null);
+		Program.Run("click Buy");
 		Play.Wait(0.1f);
 		Assert.True(Premium.IsPremium());
 		Assert.Null(GameObject.Find("DealPopup"));
@@ -73,13 +73,13 @@ public class ButtonTests {
 		Assert.Equal(new Color(), image.color);
 		online.Enable();
 		Assert.Equal(on, image.color);
-		gameObject.GetComponent<Button>().OnPointerClick(null);
+		Program.Run("click Online");
 		Assert.Equal(0, online.clicks);
 		Play.Lose();
-		gameObject.GetComponent<Button>().OnPointerClick(null);
+		Program.Run("click Online");
 		Assert.Equal(1, online.clicks);
 		Play.Shoot(Play.Target(true));
-		gameObject.GetComponent<Button>().OnPointerClick(null);
+		Program.Run("click Online");
 		Assert.Equal(1, online.clicks);
 	}
 }

@@ -41,17 +41,17 @@ public class InputTests {
 	[Fact]
 	public void TutorialShowsTheDragHintAfterConsentThenTheShotHintAndHidesBothAtTheFirstShot() {
 		Play.Load(1, 0f);
-		Play.Find<Button>("GDPR").OnPointerClick(null);
+		Program.Run("click GDPR");
 		Assert.Equal(0f, Play.Find<CanvasGroup>("Hint1").alpha);
 
 		Play.Load(1);
-		Play.Find<Button>("GDPR").OnPointerClick(null);
+		Program.Run("click GDPR");
 		CanvasGroup hint1 = Play.Find<CanvasGroup>("Hint1");
 		CanvasGroup hint2 = Play.Find<CanvasGroup>("Hint2");
 		Assert.Equal(1, Play.Count("Hint1 plays"));
 		Assert.Equal(1f, hint1.alpha);
 		Assert.True((bool)Play.Get(Singleton<Pivot>.i, "demonstrating"));
-		Play.Drag(100f, 400f);
+		Program.Run("drag 100 100 400 100");
 		Assert.False((bool)Play.Get(Singleton<Pivot>.i, "demonstrating"));
 		Assert.Equal(0f, hint1.alpha);
 		Assert.Equal(1f, hint2.alpha);

@@ -22,7 +22,7 @@ public class LevelFlowTests {
 
 		Play.Shoot(Play.Target(true));
 		Assert.Equal(0f, Tower.GetProgression());
-		Play.Tap(new Vector2(540f, 100f));
+		Program.Run("tap 540 100");
 		Play.Wait(3.7f);
 		Assert.Equal(0f, Play.Get(Play.Find<TransitionEffect>("Main Camera"), "rate"));
 		Play.Shoot(Play.Target(true));

@@ -31,7 +31,7 @@ static class Play {
 		GameScene.Load();
 		Wait(wait);
 		if (level > 1) {
-			Tap(new Vector2(540f, 100f));
+			Program.Run("tap 540 100");
 			Wait(3.7f);
 		}
 	}
@@ -48,20 +48,6 @@ static class Play {
 		for (int i = 0; i < seconds * 60f; i++) {
 			Engine.Frame(1f / 60f);
 		}
-	}
-	public static void Tap(Vector2 at) {
-		Engine.PointerDown(at);
-		Engine.Frame(1f / 60f);
-		Engine.PointerUp(at);
-		Engine.Frame(1f / 60f);
-	}
-	public static void Drag(float fromX, float toX) {
-		Engine.PointerDown(new Vector2(fromX, 100f));
-		Engine.Frame(1f / 60f);
-		Engine.Drag(new Vector2(toX, 100f));
-		Engine.Frame(1f / 60f);
-		Engine.PointerUp(new Vector2(toX, 100f));
-		Engine.Frame(1f / 60f);
 	}
 	public static Color ColorOf(Component component) {
 		return component.GetComponent<MeshRenderer>().material.color;
@@ -82,12 +68,12 @@ static class Play {
 		Vector3 p = block.transform.position;
 		float angle = Singleton<Pivot>.i.transform.eulerAngles.y * Mathf.Deg2Rad;
 		if (p.x * Mathf.Sin(angle) + p.z * Mathf.Cos(angle) >= 0f) {
-			Drag(60f, 1020f);
+			Program.Run("drag 60 100 1020 100");
 			angle = Singleton<Pivot>.i.transform.eulerAngles.y * Mathf.Deg2Rad;
 		}
 		float x = p.x * Mathf.Cos(angle) - p.z * Mathf.Sin(angle);
 		float y = p.y - Camera.main.transform.position.y;
-		Tap(new Vector2((x / 1.125f + 0.5f) * Screen.width, (y / 2f + 0.5f) * Screen.height));
+		Program.Run($"tap {(x / 1.125f + 0.5f) * Screen.width} {(y / 2f + 0.5f) * Screen.height}");
 	}
 	public static void Win() {
 		while (!Controller.HasWon()) {

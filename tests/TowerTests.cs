@@ -17,7 +17,7 @@ public class TowerTests {
 		Assert.False(right.gameObject.activeSelf);
 		Assert.Equal(1f / 32f, Tower.GetProgression());
 		Assert.Equal(38, (int)Play.Get(Singleton<Shooter>.i, "balls"));
-		Play.Drag(100f, 500f);
+		Program.Run("drag 100 100 500 100");
 		Assert.Equal(38, (int)Play.Get(Singleton<Shooter>.i, "balls"));
 
 		Engine.KeyDown(KeyCode.Escape);
