@@ -13,7 +13,7 @@ public static class Program {
 		while (!Application.quitRequested && (line = Console.ReadLine()) != null) {
 			try {
 				Run(line);
-			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException || e is NullReferenceException) {
+			} catch (Exception e) when (e is FormatException || e is ArgumentException || e is IndexOutOfRangeException) {
 				Console.WriteLine("? tap X Y | drag X1 Y1 X2 Y2 | click NAME | type NAME TEXT | toggle NAME | key Escape | wait SECONDS");
 			}
 			Console.WriteLine($"level {Controller.GetLevelInt()}, {Tower.GetProgression() * 100f:0}% cleared");
@@ -35,15 +35,15 @@ public static class Program {
 				Engine.PointerUp(Point(words, 3));
 				break;
 			case "click":
-				GameObject.Find(words[1]).GetComponent<Button>().OnPointerClick(null);
+				Find<Button>(words[1]).OnPointerClick(null);
 				break;
 			case "type":
-				InputField field = GameObject.Find(words[1]).GetComponent<InputField>();
+				InputField field = Find<InputField>(words[1]);
 				field.text = words.Length > 2 ? words[2] : "";
 				field.onEndEdit.Invoke(field.text);
 				break;
 			case "toggle":
-				Toggle toggle = GameObject.Find(words[1]).GetComponent<Toggle>();
+				Toggle toggle = Find<Toggle>(words[1]);
 				toggle.isOn = !toggle.isOn;
 				break;
 			case "key":
@@ -56,6 +56,9 @@ public static class Program {
 				throw new FormatException();
 		}
 		Frames(1);
+	}
+	private static T Find<T>(string name) where T : Component {
+		return GameObject.Find(name)?.GetComponent<T>() ?? throw new ArgumentException(name);
 	}
 	private static Vector2 Point(string[] words, int index) {
 		return new Vector2(float.Parse(words[index]), float.Parse(words[index + 1]));
