@@ -16,7 +16,7 @@ namespace UnityEngine {
 		static List<Component> awakeQueue;
 		internal static int frame;
 
-		public static bool loading => awakeQueue != null;
+		internal static bool loading => awakeQueue != null;
 
 		// Objects built here wake only after the whole build, so that their serialized fields are set first.
 		public static void LoadScene(string name, Action build) {
