@@ -40,7 +40,7 @@ public sealed class Controller : Singleton <Controller>
 	{
 		levelStarted = true;
 		
-		Analytics.SendProgressionEvent (string.Format (LEVEL_FORMATTER, currentLevel));
+		Analytics.SendProgressionEvent ("Start", string.Format (LEVEL_FORMATTER, currentLevel));
 	}
 
 	protected override void OnLevelEnded (bool win)
@@ -54,10 +54,10 @@ public sealed class Controller : Singleton <Controller>
 		levelStarted = false;
 
 		if (win) {
-			Analytics.SendProgressionEvent (string.Format (LEVEL_FORMATTER, currentLevel));
+			Analytics.SendProgressionEvent ("Complete", string.Format (LEVEL_FORMATTER, currentLevel));
 		}
 		else {
-			Analytics.SendProgressionEvent (string.Format (LEVEL_FORMATTER, currentLevel));
+			Analytics.SendProgressionEvent ("Fail", string.Format (LEVEL_FORMATTER, currentLevel));
 		}
 	}
 	

@@ -19,6 +19,8 @@ public class CurveModifier : BaseMeshEffect {
 		base.Awake ();
 		
 		text = GetComponent <Text> ();
+		SyncValues ();
+		needsClear = false;
 	}
 	
 	void Update () {
@@ -52,11 +54,15 @@ public class CurveModifier : BaseMeshEffect {
 				vh.Clear ();
 				
 				SyncValues ();
+				needsClear = false;
 				
 				return;
 			}
 			
 			for (int j = 0; j < 4; j++) {
+				if (float.IsPositiveInfinity (currentCurvature)) {
+					break;
+				}
 				UIVertex uiVertex = new UIVertex ();
 				vh.PopulateUIVertex (ref uiVertex, i + j);
 				

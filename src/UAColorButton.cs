@@ -57,6 +57,10 @@ public class UAColorButton : MonoBehaviour {
 		UI_ColorPicker.Instance.Display();
 		// Converts 0..1 channels to bytes, for example 1.0 → 255.
 		UI_ColorPicker.Instance.SetSelectedColor(new Color32((byte)Mathf.RoundToInt(currentColor.r * 255f), (byte)Mathf.RoundToInt(currentColor.g * 255f), (byte)Mathf.RoundToInt(currentColor.b * 255f), (byte)Mathf.RoundToInt(currentColor.a * 255f)));
+		UI_ColorPicker.Instance.OnColorChanged.RemoveAllListeners();
+		UI_ColorPicker.Instance.selectedColorCallback.RemoveAllListeners();
+		UI_ColorPicker.Instance.cancelSelectionCallback.RemoveAllListeners();
+		UI_ColorPicker.Instance.deleteSelectionCallback.RemoveAllListeners();
 		UI_ColorPicker.Instance.OnColorChanged.AddListener(ColorChanged);
 		UI_ColorPicker.Instance.selectedColorCallback.AddListener(ColorPickerSelected);
 		UI_ColorPicker.Instance.cancelSelectionCallback.AddListener(ColorPickerCanceled);

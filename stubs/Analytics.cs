@@ -2,7 +2,7 @@
 using UnityEngine;
 
 public static class Analytics {
-	public static void SendProgressionEvent(string progression) {
-		Debug.Log("Analytics: progression " + progression);
+	public static void SendProgressionEvent(string status, string progression) {
+		Debug.Log("Analytics: " + status + " " + progression);
 	}
 }

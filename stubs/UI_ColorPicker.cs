@@ -32,14 +32,10 @@ namespace SixThreeZero.UI {
 			return child;
 		}
 
-		// Each button closes the picker, and the listeners that a pick added go with it.
+		// Each button closes the picker.
 		void AddButton(string name, UnityAction raise) {
 			AddChild(name, typeof(Button)).GetComponent<Button>().onClick.AddListener(() => {
 				raise();
-				OnColorChanged.RemoveAllListeners();
-				selectedColorCallback.RemoveAllListeners();
-				cancelSelectionCallback.RemoveAllListeners();
-				deleteSelectionCallback.RemoveAllListeners();
 				gameObject.SetActive(false);
 			});
 		}

@@ -41,6 +41,8 @@ public class EnvironmentTests {
 		Pick("LockedColor", "type Hex 0000FF");
 		Program.Run("click Cancel");
 		Assert.Equal(new Color(0f, 1f, 0f), Play.ColorOf(locked));
+		Pick("BaseColor", "click Select");
+		Assert.Equal("00FF00", Play.Find<UnityEngine.UI.Text>("LockedColorLabel").text);
 		Pick("LockedColor", "click Delete");
 		Assert.Equal(baseLocked, Play.ColorOf(locked));
 		Assert.Equal("NONE", Play.Find<UnityEngine.UI.Text>("LockedColorLabel").text);

@@ -10,8 +10,7 @@ public class LevelFlowTests {
 		}
 		Assert.True(Controller.HasWon());
 		Play.Wait(1f);
-		System.IO.File.WriteAllText("/tmp/log.txt", Play.log.ToString());
-		Assert.Equal(2, Play.Count("Analytics: progression Level 1"));
+		Assert.Equal(new[] { 1, 1 }, new[] { Play.Count("Analytics: Start Level 1"), Play.Count("Analytics: Complete Level 1") });
 		Assert.Equal(1, Play.Count("CenterText plays positive1"));
 		Assert.Equal(1, (int)Neuron.GetCurrentLevel());
 		Assert.Equal(2, PlayerPrefs.GetInt("12dxf45rt1zb41juko5m", 0));

@@ -27,23 +27,22 @@ public class TextEffectTests {
 	}
 
 	[Fact]
-	public void CurveModifierSyncsThenBendsVerticesOntoAnArc() {
+	public void CurveModifierBendsVerticesOntoAnArcAndZeroCurvatureLeavesThemStraight() {
 		Engine.Reset();
-		GameObject gameObject = new GameObject("Curved", typeof(Text), typeof(CurveModifier));
+		GameObject gameObject = new GameObject("Curved", typeof(Text));
 		gameObject.GetComponent<Text>().text = "ab";
-		CurveModifier curve = gameObject.GetComponent<CurveModifier>();
+		CurveModifier curve = gameObject.AddComponent<CurveModifier>();
 		VertexHelper vh = Quads(0f, 1f);
 		curve.ModifyMesh(vh);
-		Assert.Equal(0, vh.currentVertCount);
-		curve.ModifyMesh(vh = Quads(0f, 1f));
-		Assert.Equal(0, vh.currentVertCount);
-		curve.ModifyMesh(vh = Quads(0f, 1f));
 		// Radius 1: the corner (2, 1) lies at angle 2 and distance 2 from the centre (0, -1).
 		Assert.Equal(Mathf.Sin(2f) * 2f, Vertex(vh, 6).position.x, 4);
 		Assert.Equal(-1f + 2f * Mathf.Cos(2f), Vertex(vh, 6).position.y, 4);
+		Play.Set(curve, "curvature", 0f);
 		gameObject.GetComponent<Text>().text = "abc";
 		curve.ModifyMesh(vh = Quads(0f, 1f, 2f));
 		Assert.Equal(0, vh.currentVertCount);
+		curve.ModifyMesh(vh = Quads(0f, 1f, 2f));
+		Assert.Equal(new Vector3(3f, 1f, 0f), Vertex(vh, 10).position);
 	}
 
 	[Fact]
