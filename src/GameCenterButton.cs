@@ -20,13 +20,12 @@ public sealed class GameCenterButton : Singleton<GameCenterButton>
 	{
 		// The score is submitted each time the button is pressed, not only on a win.
 		GameCenter.Show();
-		// The level is cast to int, so any fractional part is dropped.
-		GameCenter.SendScore(LEADERBOARD_ID, (int)(GetCurrentLevel()));
+		GameCenter.SendScore(LEADERBOARD_ID, GetCurrentLevel());
 	}
 	
 	protected override void OnLevelEnded(bool win)
 	{
 		if(win)
-			GameCenter.SendScore(LEADERBOARD_ID, (int)(GetCurrentLevel()));
+			GameCenter.SendScore(LEADERBOARD_ID, GetCurrentLevel());
 	}
 }

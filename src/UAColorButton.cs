@@ -73,11 +73,11 @@ public class UAColorButton : MonoBehaviour {
 		if (onColorChanged == null) {
 			return;
 		}
-		onColorChanged((Color)color);
+		onColorChanged(color);
 	}
 	private void ColorPickerSelected(Color32 color) {
 		ColorChanged(color);
-		Set((Color)color, UI_ColorPicker.Instance.hexInput.text.ToUpper(), false);
+		Set(color, UI_ColorPicker.Instance.hexInput.text.ToUpper(), false);
 	}
 	/// <summary>
 	/// Cancel re-sends the stored colour so listeners undo their preview. A button set to none has
@@ -85,7 +85,7 @@ public class UAColorButton : MonoBehaviour {
 	/// </summary>
 	private void ColorPickerCanceled() {
 		if (!isNone) {
-			ColorChanged((Color32)currentColor);
+			ColorChanged(currentColor);
 		}
 	}
 	/// <summary>
