@@ -11,7 +11,7 @@ public class CurveModifier : BaseMeshEffect {
 	Text text;
 	bool needsClear;
 	
-	float currentCurvature;
+	float currentRadius;
 	int currentTextLength;
 	float multiplier;
 	
@@ -35,9 +35,9 @@ public class CurveModifier : BaseMeshEffect {
 	}
 	
 	public override void ModifyMesh (VertexHelper vh) {
-		int quadCount = vh.currentVertCount;
+		int vertexCount = vh.currentVertCount;
 		
-		if (IsActive () == false || quadCount == 0 || needsClear == true) {
+		if (IsActive () == false || vertexCount == 0 || needsClear == true) {
 			needsClear = false;
 			
 			vh.Clear ();
@@ -47,7 +47,7 @@ public class CurveModifier : BaseMeshEffect {
 		int quadIndex = 0;
 		
 		// Vertices come four per quad, one quad per character.
-		for (int i = 0; i < quadCount; i += 4) {
+		for (int i = 0; i < vertexCount; i += 4) {
 			// Quads beyond the known text length mean the text changed. The mesh is dropped and
 			// values are re-synced.
 			if (quadIndex >= currentTextLength) {
@@ -60,19 +60,19 @@ public class CurveModifier : BaseMeshEffect {
 			}
 			
 			for (int j = 0; j < 4; j++) {
-				if (float.IsPositiveInfinity (currentCurvature)) {
+				if (float.IsPositiveInfinity (currentRadius)) {
 					break;
 				}
 				UIVertex uiVertex = new UIVertex ();
 				vh.PopulateUIVertex (ref uiVertex, i + j);
 				
-				float distance = currentCurvature + uiVertex.position.y;
+				float distance = currentRadius + uiVertex.position.y;
 				// The x offset becomes arc length. For example, with a radius of 100, x = 100
 				// gives 1 radian.
-				float angle = uiVertex.position.x / currentCurvature;
+				float angle = uiVertex.position.x / currentRadius;
 				
 				uiVertex.position.x = Mathf.Sin (angle) * distance;
-				uiVertex.position.y = -currentCurvature + distance * Mathf.Cos (angle);
+				uiVertex.position.y = -currentRadius + distance * Mathf.Cos (angle);
 				
 				vh.SetUIVertex (uiVertex, i + j);
 			}
@@ -82,24 +82,24 @@ public class CurveModifier : BaseMeshEffect {
 	}
 	
 	void SyncValues () {
-		float correctCurvature;
+		float correctRadius;
 		
 		if (curvature == 0.0f) {
-			correctCurvature = float.PositiveInfinity;
+			correctRadius = float.PositiveInfinity;
 		}
 		else {
-			correctCurvature = 1.0f / curvature;
+			correctRadius = 1.0f / curvature;
 		}
 		
 		if (currentTextLength != text.text.Length) {
 			// A change in length forces the next ModifyMesh to clear the mesh once.
 			needsClear = true;
 		}
-		else if (currentCurvature == correctCurvature) {
+		else if (currentRadius == correctRadius) {
 			return;
 		}
 		
-		currentCurvature = correctCurvature;
+		currentRadius = correctRadius;
 		currentTextLength = text.text.Length;
 	}
 	
