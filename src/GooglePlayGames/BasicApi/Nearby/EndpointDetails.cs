@@ -1,10 +1,3 @@
-using System;
-using GooglePlayGames.BasicApi.Nearby;
-using GooglePlayGames.Native;
-using UnityEngine;
-using UnityEngine.UI;
-using Object = UnityEngine.Object;
-
 namespace GooglePlayGames.BasicApi.Nearby
 {
     /// <summary>
