@@ -29,9 +29,6 @@ public sealed class Tower : Singleton<Tower> {
 	private static float floorWaveAmplitude = 0.05f;
 	private static float floorWaveCount = 0f;
 
-	public Tower() {
-	}
-
 	protected override void Awake() {
 		base.Awake();
 		blackenAnim = new Animatronic.Value(4f, Animatronic.Value.LerpType.Linear, OnBlackenBlocks);
@@ -138,7 +135,7 @@ public sealed class Tower : Singleton<Tower> {
 					coord = (0.45f - r) * (1f + Mathf.Cos(height * floorWaveCount * Mathf.PI * 2f / (floorHeight * (nbOfFloors - 1))) * floorWaveAmplitude);
 				}
 				block.Place(floor, new Vector3(coord * Mathf.Cos(a), height, coord * Mathf.Sin(a)), r, floorHeight, color);
-				block.transform.eulerAngles = new Vector3(0f, -a * 180f / Mathf.PI, 0f);
+				block.transform.eulerAngles = new Vector3(0f, -a * Mathf.Rad2Deg, 0f);
 				blocks[i] = block;
 				if (colorsLeft.ContainsKey(color)) {
 					colorsLeft[color]++;

@@ -10,8 +10,6 @@ public sealed class Tutorial : Singleton<Tutorial> {
 	private bool ready;
 	private bool showing;
 
-	public Tutorial() {
-	}
 	public override int GetPriority() {
 		return 1;
 	}
