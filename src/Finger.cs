@@ -79,9 +79,7 @@ public sealed class Finger : Essential<Finger>
 
 		private void FindMainCamera()
 		{
-			var cameras = FindObjectsOfType<Camera>();
-			
-			foreach(Camera cam in cameras)
+			foreach(Camera cam in FindObjectsOfType<Camera>())
 			{
 				// Also accepts any camera whose name is a substring of "Main Camera", or one at
 				// depth -1.
